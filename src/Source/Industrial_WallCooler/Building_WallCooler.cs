@@ -6,6 +6,8 @@ namespace Industrial_WallCooler
 {
     public class Building_WallCooler : Building_TempControl
     {
+        private const float EfficiencyLossPerDegreeDifference = 1f / 130f;
+
         public override void TickRare()
         {
             if (!compPowerTrader.PowerOn)
