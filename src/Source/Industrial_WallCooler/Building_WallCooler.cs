@@ -37,17 +37,17 @@ namespace Industrial_WallCooler
                 if (operatingAtHighPower)
                 {
                     coldCell.GetRoomGroup(Map).Temperature += tempChange;
-                    hotCell.PushHeat(Map, (0f - energyLimit) * 2.5E-05f);
+                    hotCell.PushHeat(Map, -energyLimit * 2.5E-05f);
                 }
             }
             CompProperties_Power props = compPowerTrader.Props;
             if (operatingAtHighPower)
             {
-                compPowerTrader.PowerOutput = 0f - props.basePowerConsumption;
+                compPowerTrader.PowerOutput = -props.basePowerConsumption;
             }
             else
             {
-                compPowerTrader.PowerOutput = (0f - props.basePowerConsumption) * compTempControl.Props.lowPowerConsumptionFactor;
+                compPowerTrader.PowerOutput = -props.basePowerConsumption * compTempControl.Props.lowPowerConsumptionFactor;
             }
             compTempControl.operatingAtHighPower = operatingAtHighPower;
         }
